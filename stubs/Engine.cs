@@ -181,7 +181,7 @@ namespace UnityEngine
             values.Clear();
             if (!File.Exists(path)) return;
             foreach (var fields in File.ReadAllLines(path).Select(line => line.Split(' ')))
-                values[fields[0]] = fields[1] == "int" ? int.Parse(fields[2]) : float.Parse(fields[2], CultureInfo.InvariantCulture);
+                values[fields[0]] = fields[1] == "int" ? (object)int.Parse(fields[2]) : float.Parse(fields[2], CultureInfo.InvariantCulture);
         }
     }
 
@@ -204,10 +204,10 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> Active => Objects.Where(g => g.activeSelf);
 
         /// <summary>Takes the prefab out of the scene and serves it to Resources.Load by its name.</summary>
-        public static void AddPrefab(GameObject prefab)
+        public static GameObject AddPrefab(GameObject prefab)
         {
             Objects.Remove(prefab);
-            Prefabs[prefab.name] = prefab;
+            return Prefabs[prefab.name] = prefab;
         }
 
         /// <summary>A new start: time, input and PlayerPrefs (read from that file), then the scene.</summary>
