@@ -216,7 +216,6 @@ namespace UnityEngine
             Layers[0] = "Default";
             Time.time = 0;
             Time.timeScale = 1;
-            PendingLoad = null;
             CrossPlatformInputManager.Clear();
             PlayerPrefs.Open(playerPrefsFile);
             Load(scene);
@@ -231,7 +230,7 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.time += Time.deltaTime;
-            foreach (var behaviour in Behaviours().Where(b => b.enabled && !b.started).ToList())
+            foreach (var behaviour in Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled && !b.started))
             {
                 behaviour.started = true;
                 behaviour.Send("Start");
@@ -257,11 +256,9 @@ namespace UnityEngine
             }
         }
 
-        static IEnumerable<MonoBehaviour> Behaviours() => Active.SelectMany(g => g.components.OfType<MonoBehaviour>());
-
         static void Send(string message)
         {
-            foreach (var behaviour in Behaviours().Where(b => b.started).ToList())
+            foreach (var behaviour in Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.started))
                 if (behaviour.enabled && behaviour.gameObject.activeSelf) behaviour.Send(message);
         }
 
@@ -275,8 +272,7 @@ namespace UnityEngine
             Physics2D.Touching.Clear();
             ScenePath = Scenes.Keys.First(path => path == scene || Path.GetFileName(path) == scene);
             Scenes[ScenePath]();
-            foreach (var behaviour in Objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
-                behaviour.Send("Awake");
+            foreach (var behaviour in Object.FindObjectsOfType<MonoBehaviour>()) behaviour.Send("Awake");
         }
     }
 }
