@@ -15,9 +15,9 @@ namespace UnityEngine
         public static int NameToLayer(string layerName) => System.Array.IndexOf(Engine.Layers, layerName);
     }
 
-    public class Collider2D : Behaviour
+    public abstract class Collider2D : Behaviour
     {
-        internal virtual Vector2[] Outline => new Vector2[0];
+        internal abstract Vector2[] Outline { get; }
 
         /// <summary>The outline scaled, turned and moved with the object.</summary>
         internal Vector2[] WorldOutline() => Outline.Select(p =>
