@@ -77,6 +77,7 @@ public class CoreRepairScript : MonoBehaviour {
             rotationScript.enabled = false;
             // The tint starts at white (1), so the first Update flips this to going down.
             goingDown = false;
+            damagedEndTime = Time.time + damagedTime;
             innerBarriers.GetComponent<InnerBarrierScript>().Repair();
             outerBarriers.GetComponent<OuterBarrierScript>().Repair();
         }

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
@@ -17,7 +18,7 @@ public class MainMenuScript : MonoBehaviour {
             Text t = hsobject.GetComponent<Text>();
             // Two leading digits and one decimal, with the point shown as a colon. 5.5 becomes
             // "05:5 SEC", and a missing key reads as 0, giving "00:0 SEC".
-            t.text = "HIGHSCORE\n" + highscore.ToString("0#.0").Replace('.', ':') + " SEC";
+            t.text = "HIGHSCORE\n" + highscore.ToString("0#.0", CultureInfo.InvariantCulture).Replace('.', ':') + " SEC";
         }
     }
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,7 +14,7 @@ public class TimerScript : MonoBehaviour {
 	void Update () {
         Survived += Time.deltaTime;
         // Shown as the menu shows the high score: 5.5 becomes "05:5".
-        string time = Survived.ToString("0#.0").Replace('.', ':');
+        string time = Survived.ToString("0#.0", CultureInfo.InvariantCulture).Replace('.', ':');
         TimerText.GetComponent<Text>().text = time;
         TimerTextW.GetComponent<Text>().text = time;
 	}

@@ -110,6 +110,7 @@ public class CoreTests : GameTest
     public void J16_HitCoreFlashesAndStopsUntilReset()
     {
         Play();
+        Engine.Run(6);
         GameObject core = Find("Core");
         Spawn("PlayerBullet", "PlayerBullet", 0, 0);
         Engine.Run(0.3f);
@@ -118,7 +119,9 @@ public class CoreTests : GameTest
         Assert.False(core.GetComponent<CoreScript>().enabled || core.GetComponent<BeamScript>().enabled || core.GetComponent<CoreRotationFollow>().enabled);
         Assert.False(Find("Laser").GetComponent<SpriteRenderer>().enabled || Find("LaserHit").GetComponent<SpriteRenderer>().enabled);
 
-        Engine.Run(6.5f);
+        Engine.Run(4);
+        Assert.Equal(0, Count("Reset"));
+        Engine.Run(2.5f);
         Assert.Equal(1, Count("Reset"));
         Assert.True(core.GetComponent<CoreScript>().enabled && core.GetComponent<BeamScript>().enabled && core.GetComponent<CoreRotationFollow>().enabled);
         Assert.True(Find("Laser").GetComponent<SpriteRenderer>().enabled);
