@@ -37,8 +37,6 @@ public class CoreRepairScript : MonoBehaviour {
         laserRenderer = Laser.GetComponent<SpriteRenderer>();
         laserHitRenderer = LaserHit.GetComponent<SpriteRenderer>();
 
-        damagedEndTime = Time.time + damagedTime;
-
         // Update only runs after a hit. Unity still sends trigger events to a disabled script, and
         // the !enabled check uses this to tell whether a repair is already running.
         enabled = false;
