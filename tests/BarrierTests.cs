@@ -5,7 +5,7 @@ using Xunit;
 public class BarrierTests : GameTest
 {
     [Fact]
-    public void J17_TwoRingsSpinOppositeWaysAndACoreHitRepairsEveryBlock()
+    public void TwoRingsSpinOppositeWaysAndACoreHitRepairsEveryBlock()
     {
         Play();
         GameObject[] blocks = Object.FindObjectsOfType<BarrierBlockScript>().Select(b => b.gameObject).ToArray();
@@ -25,7 +25,7 @@ public class BarrierTests : GameTest
     }
 
     [Fact]
-    public void J18_BulletsWearABlockDownAndRepairBringsItBack()
+    public void BulletsWearABlockDownAndRepairBringsItBack()
     {
         Play();
         GameObject block = Find("OuterBarrier");
@@ -48,7 +48,7 @@ public class BarrierTests : GameTest
     }
 
     [Fact]
-    public void J18_BlockUnderRepairTakesNoDamage()
+    public void BlockUnderRepairTakesNoDamage()
     {
         Play();
         GameObject block = Find("OuterBarrier");
@@ -59,7 +59,7 @@ public class BarrierTests : GameTest
     }
 
     [Fact]
-    public void J19_BlockWithoutRepairSpinsAndGoesAtZero()
+    public void BlockWithoutRepairSpinsAndGoesAtZero()
     {
         GameObject block = new GameObject { name = "Block" };
         block.AddComponent<InnerBarrierBlockScript>();

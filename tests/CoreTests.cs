@@ -8,7 +8,7 @@ public class CoreTests : GameTest
     static float Angle(GameObject gameObject) => gameObject.transform.eulerAngles.z;
 
     [Fact]
-    public void J12_CoreTurnsTowardThePlayerAtItsSpeedWithTheLaser()
+    public void CoreTurnsTowardThePlayerAtItsSpeedWithTheLaser()
     {
         Play();
         Find("Player").transform.position = new Vector3(2.5f, 0, 0);
@@ -20,7 +20,7 @@ public class CoreTests : GameTest
     }
 
     [Fact]
-    public void J13_RapidFireNeedsAClearLineTheLaserAndSlowFireDoNot()
+    public void RapidFireNeedsAClearLineTheLaserAndSlowFireDoNot()
     {
         Play(ghost: false);
         Find("Player").transform.position = new Vector3(0, 4.7f, 0);
@@ -38,7 +38,7 @@ public class CoreTests : GameTest
     }
 
     [Fact]
-    public void J14_ExtraAttacksComeInOrderFrom3Seconds()
+    public void ExtraAttacksComeInOrderFrom3Seconds()
     {
         Play();
         float start = Time.time;
@@ -64,7 +64,7 @@ public class CoreTests : GameTest
     }
 
     [Fact]
-    public void J14_MinesFlyToTheirTargetsThenEarlierOnesTurnOnThePlayerSlower()
+    public void MinesFlyToTheirTargetsThenEarlierOnesTurnOnThePlayerSlower()
     {
         Play();
         Engine.Run(9.1f);
@@ -79,7 +79,7 @@ public class CoreTests : GameTest
     }
 
     [Fact]
-    public void J15_BeamTurnsToAQuarterThenCrossedBeamsThenAWait()
+    public void BeamTurnsToAQuarterThenCrossedBeamsThenAWait()
     {
         Play();
         GameObject core = Find("Core");
@@ -107,7 +107,7 @@ public class CoreTests : GameTest
     }
 
     [Fact]
-    public void J16_HitCoreFlashesAndStopsUntilReset()
+    public void HitCoreFlashesAndStopsUntilReset()
     {
         Play();
         Engine.Run(6);
@@ -128,7 +128,7 @@ public class CoreTests : GameTest
     }
 
     [Fact]
-    public void J16_SecondHitDuringRepairChangesNothing()
+    public void SecondHitDuringRepairChangesNothing()
     {
         Play();
         SpriteRenderer core = Find("Core").GetComponent<SpriteRenderer>();

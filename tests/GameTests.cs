@@ -6,7 +6,7 @@ using Xunit;
 public class GameTests : GameTest
 {
     [Fact]
-    public void J6_BordersJustOutsideTheViewDestroyBulletsOnly()
+    public void BordersJustOutsideTheViewDestroyBulletsOnly()
     {
         Play();
         // The view is 5.625 wide and 10 high around the origin; each border is 4 thick.
@@ -27,7 +27,7 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void J7_TimerCountsGameTimeOnBothLabels()
+    public void TimerCountsGameTimeOnBothLabels()
     {
         Play();
         Engine.Run(5.5f);
@@ -37,7 +37,7 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void J8_PlayerMovesFacesTheCoreFiresAndDies()
+    public void PlayerMovesFacesTheCoreFiresAndDies()
     {
         Play(ghost: false);
         Transform player = Find("Player").transform;
@@ -69,7 +69,7 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void J9_GameOverOnceSavesTheScoreAndShowsThePanel()
+    public void GameOverOnceSavesTheScoreAndShowsThePanel()
     {
         Play(ghost: false);
         Engine.Run(1);
@@ -89,7 +89,7 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void J9_ShorterTimeLeavesTheHighScore()
+    public void ShorterTimeLeavesTheHighScore()
     {
         PlayerPrefs.SetFloat("highscore", 100);
         Play(ghost: false);
@@ -98,7 +98,7 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void J10_CounterPast10ShowsTheLoadedAdAndStartsAgain()
+    public void CounterPast10ShowsTheLoadedAdAndStartsAgain()
     {
         PlayerPrefs.SetInt("adcounter", 11);
         Play(ghost: false);
@@ -108,7 +108,7 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void J11_RestartReleasesTheControlsAndReloadsTheGame()
+    public void RestartReleasesTheControlsAndReloadsTheGame()
     {
         Play(ghost: false);
         CrossPlatformInputManager.SetAxis("Horizontal", 1);
@@ -131,7 +131,7 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void J11_MenuShowsTheNewHighScore()
+    public void MenuShowsTheNewHighScore()
     {
         Play(ghost: false);
         Engine.Run(1);

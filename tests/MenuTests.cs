@@ -4,7 +4,7 @@ using Xunit;
 public class MenuTests : GameTest
 {
     [Fact]
-    public void J1_MenuShowsTheHighScoreOnEveryLabel()
+    public void MenuShowsTheHighScoreOnEveryLabel()
     {
         Assert.All(GameObject.FindGameObjectsWithTag("MMHighscoreText"), label => Assert.Equal("HIGHSCORE\n00:0 SEC", Label(label.name)));
 
@@ -17,10 +17,10 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J2_MenuStartsTheAds() => Assert.Equal(1, Count("Ads: initialized"));
+    public void MenuStartsTheAds() => Assert.Equal(1, Count("Ads: initialized"));
 
     [Fact]
-    public void J3_StartShowsTheControlsOnFirstPlayElseTheGame()
+    public void StartShowsTheControlsOnFirstPlayElseTheGame()
     {
         Host.Click("StartGame");
         Engine.Frame();
@@ -34,7 +34,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J4_ControlsButtonLoadsControlsFromMenu()
+    public void ControlsButtonLoadsControlsFromMenu()
     {
         Host.Click("ShowControls");
         Engine.Frame();
@@ -44,7 +44,7 @@ public class MenuTests : GameTest
     [Theory]
     [InlineData("scenes/controls", "StartGame", "game")]
     [InlineData("scenes/controls_from_menu", "GotoMenu", "menu")]
-    public void J5_ControlsSceneSavesTheFlagThenLoads(string controls, string button, string next)
+    public void ControlsSceneSavesTheFlagThenLoads(string controls, string button, string next)
     {
         Load(controls);
         Host.Click(button);
