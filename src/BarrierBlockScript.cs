@@ -7,7 +7,7 @@ using UnityEngine;
 public class BarrierBlockScript : MonoBehaviour {
 
     public float rotationSpeed = 20f;
-    bool reparing = false;
+    bool repairing = false;
     float endRepairTime;
     int health = 100;
     bool alive = true;
@@ -32,16 +32,16 @@ public class BarrierBlockScript : MonoBehaviour {
 
         // At the end of a repair, health and the collider come back even for a block that was
         // killed.
-        if (endRepairTime < Time.time && reparing)
+        if (endRepairTime < Time.time && repairing)
         {
             renderer.color = Color.white;
-            reparing = false;
+            repairing = false;
             health = 100;
             Revive();
         }
         
         // Only blocks that were damaged flicker while repairing.
-        if (reparing && health < 100){
+        if (repairing && health < 100){
             renderer.color = new Color(1, 1, 1, Random.Range(0.0f, 1));
         }
             
@@ -56,7 +56,7 @@ public class BarrierBlockScript : MonoBehaviour {
     }
     
     void TakeDamage(int dmg){
-        if (reparing){
+        if (repairing){
             return;
         }
         
@@ -72,7 +72,7 @@ public class BarrierBlockScript : MonoBehaviour {
     }    
     public void Repair(){
         endRepairTime = Time.time + repairTime;
-        reparing = true;
+        repairing = true;
     }
     
     /// <summary>
